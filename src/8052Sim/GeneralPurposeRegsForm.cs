@@ -509,6 +509,7 @@ namespace             _8052Sim
             this.displayBin.TabIndex = 2;
             this.displayBin.TabStop = true;
             this.displayBin.Text = "Bin";
+            this.displayBin.CheckedChanged += new System.EventHandler(this.displayMode_CheckedChanged);
             // 
             // displayDec
             // 
@@ -518,6 +519,7 @@ namespace             _8052Sim
             this.displayDec.TabIndex = 1;
             this.displayDec.TabStop = true;
             this.displayDec.Text = "Dec";
+            this.displayDec.CheckedChanged += new System.EventHandler(this.displayMode_CheckedChanged);
             // 
             // displayHex
             // 
@@ -528,6 +530,7 @@ namespace             _8052Sim
             this.displayHex.TabIndex = 0;
             this.displayHex.TabStop = true;
             this.displayHex.Text = "Hex";
+            this.displayHex.CheckedChanged += new System.EventHandler(this.displayMode_CheckedChanged);
             // 
             // GeneralPurposeRegsForm
             // 
@@ -582,6 +585,12 @@ namespace             _8052Sim
             MainForm.Reg16ToText(numericBase, Cpu8052.Dptr, regDptr, lightYellow, white);
         }
         
+        private void displayMode_CheckedChanged(object sender, System.EventArgs e)
+        {
+            numericBase = displayBin.Checked ? 2 : (displayDec.Checked ? 10 : 16);
+            CaptureState();
+        }
+
         private void regA_TextChanged(object sender, System.EventArgs e)
         {
             TextBox tb = (TextBox)sender;

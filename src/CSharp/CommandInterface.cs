@@ -1,5 +1,10 @@
 namespace _8052Sim
 {
+	public interface CommandInterface
+	{
+		CommandBase.CommandType Command {get;}
+	}
+
 	abstract public class CommandBase : CommandInterface
 	{
 		public enum CommandType {Run, Break, Restart, StepInto, StepOver, StepOut};

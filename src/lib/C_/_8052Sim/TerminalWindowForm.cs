@@ -96,6 +96,22 @@ namespace _8052Sim
 			get {return TerminalWindowForm.transmittedLines;}
 		}
 
+		/// <summary>Shows a character sent by the 8052's serial port at the cursor.</summary>
+		public void DisplayCharacter(char c)
+		{
+			if (c == '\r')
+				cursorX = 0;
+			else if (c == '\n')
+				cursorY++;
+			if (cursorY >= transmittedLines.Length)
+				Array.Resize(ref transmittedLines, cursorY + 1);
+			if (c == '\r' || c == '\n')
+				return;
+			string line = (transmittedLines[cursorY] ?? "").PadRight(cursorX + 1);
+			transmittedLines[cursorY] = line.Substring(0, cursorX) + c + line.Substring(cursorX + 1);
+			cursorX++;
+		}
+
 		/// <summary>Has a character (other than CR/LF) been input from the terminal?</summary>
 		public bool HasCharacter()
 		{

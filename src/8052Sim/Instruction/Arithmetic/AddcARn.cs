@@ -1,0 +1,15 @@
+namespace _8052Sim.Instruction
+{
+    public class Addc_ARn : InstructionBase
+    {
+        public Addc_ARn()
+            : base(InstructionBase.InstructionType.IT_Arithmetic, "ADDC A, <Rn>", 1, 0x38, 0xF8, 1)
+        {
+        }
+        public override void Execute(ushort address, byte b1, byte b2, byte b3)
+        {
+            Cpu8052.Pc = AddressOverInstruction(address, b1, b2, b3);
+            Cpu8052.Acc = AddAndSetFlags(Cpu8052.Acc, Cpu8052.GetR(b1 & 0x7), Cpu8052.Psw_C);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace _8052Sim.Instruction
+{
+    public class Mov_ADirect : InstructionBase
+    {
+        public Mov_ADirect()
+            : base(InstructionBase.InstructionType.IT_DataMove, "MOV A, <direct>", 2, 0xE500, 0xFF00, 1)
+        {
+        }
+        public override void Execute(ushort address, byte b1, byte b2, byte b3)
+        {
+            Cpu8052.Pc = AddressOverInstruction(address, b1, b2, b3);
+            Cpu8052.Acc = Cpu8052.GetDirect(b2);
+        }
+    }
+}

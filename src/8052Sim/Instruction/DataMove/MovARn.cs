@@ -1,0 +1,15 @@
+namespace _8052Sim.Instruction
+{
+    public class Mov_ARn : InstructionBase
+    {
+        public Mov_ARn()
+            : base(InstructionBase.InstructionType.IT_DataMove, "MOV A, <Rn>", 1, 0xE8, 0xF8, 1)
+        {
+        }
+        public override void Execute(ushort address, byte b1, byte b2, byte b3)
+        {
+            Cpu8052.Pc = AddressOverInstruction(address, b1, b2, b3);
+            Cpu8052.Acc = Cpu8052.GetR(b1 & 0x7);
+        }
+    }
+}

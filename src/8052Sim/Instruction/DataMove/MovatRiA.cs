@@ -1,0 +1,15 @@
+namespace _8052Sim.Instruction
+{
+    public class Mov_atRiA : InstructionBase
+    {
+        public Mov_atRiA()
+            : base(InstructionBase.InstructionType.IT_DataMove, "MOV @Ri, A", 1, 0xF6, 0xFE, 1)
+        {
+        }
+        public override void Execute(ushort address, byte b1, byte b2, byte b3)
+        {
+            Cpu8052.Pc = AddressOverInstruction(address, b1, b2, b3);
+            Cpu8052.SetIndirect(Cpu8052.GetR(b1 & 0x1), Cpu8052.Acc);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace _8052Sim.Instruction
+{
+    public class Anl_DirectA : InstructionBase
+    {
+        public Anl_DirectA()
+            : base(InstructionBase.InstructionType.IT_Logic, "ANL <direct>, A", 2, 0x5200, 0xFF00, 1)
+        {
+        }
+        public override void Execute(ushort address, byte b1, byte b2, byte b3)
+        {
+            Cpu8052.Pc = AddressOverInstruction(address, b1, b2, b3);
+            Cpu8052.SetDirect(b2, (byte)(Cpu8052.GetDirect(b2) & Cpu8052.Acc));
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace _8052Sim.Instruction
+{
+    public class Orl_AatRi : InstructionBase
+    {
+        public Orl_AatRi()
+            : base(InstructionBase.InstructionType.IT_Logic, "ORL A, @Ri", 1, 0x46, 0xFE, 1)
+        {
+        }
+        public override void Execute(ushort address, byte b1, byte b2, byte b3)
+        {
+            Cpu8052.Pc = AddressOverInstruction(address, b1, b2, b3);
+            Cpu8052.Acc = (byte)(Cpu8052.Acc | Cpu8052.GetIndirect(Cpu8052.GetR(b1 & 0x1)));
+        }
+    }
+}

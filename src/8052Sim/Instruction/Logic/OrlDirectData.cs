@@ -1,0 +1,15 @@
+namespace _8052Sim.Instruction
+{
+    public class Orl_DirectData : InstructionBase
+    {
+        public Orl_DirectData()
+            : base(InstructionBase.InstructionType.IT_Logic, "ORL <direct>, #<data>", 3, 0x430000, 0xFF0000, 2)
+        {
+        }
+        public override void Execute(ushort address, byte b1, byte b2, byte b3)
+        {
+            Cpu8052.Pc = AddressOverInstruction(address, b1, b2, b3);
+            Cpu8052.SetDirect(b2, (byte)(Cpu8052.GetDirect(b2) | b3));
+        }
+    }
+}
