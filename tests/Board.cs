@@ -13,8 +13,9 @@ using Xunit;
 namespace _8052Sim.Tests
 {
 	/// <summary>
-	/// The program as it starts in sample/ (main window, windows, simulation thread),
-	/// shared by every test; and the ways a test drives it.
+	/// The program as it starts in sample/ (main window on its own thread with its
+	/// message loop, the windows, the simulation thread), shared by every test; and
+	/// the ways a test drives it.
 	/// </summary>
 	public class Board : IDisposable
 	{
@@ -24,12 +25,28 @@ namespace _8052Sim.Tests
 		public Board()
 		{
 			Environment.CurrentDirectory = SampleDirectory;
-			Form = new MainForm();
+			ManualResetEvent shown = new ManualResetEvent(false);
+			Thread windows = new Thread(() =>
+			{
+				Form = new MainForm();
+				Form.Load += delegate { shown.Set(); };
+				Application.Run(Form);
+			});
+			windows.SetApartmentState(ApartmentState.STA);
+			windows.Start();
+			shown.WaitOne();
 		}
 
+		/// <summary>Closing the main window ends the simulation thread.</summary>
 		public void Dispose()
 		{
-			Simulation.Dispose();
+			UI(Form.Close);
+		}
+
+		/// <summary>Runs the action on the windows' thread, as a user's action is.</summary>
+		public static void UI(MethodInvoker action)
+		{
+			Form.Invoke(action);
 		}
 
 		static string FindSample()
@@ -45,8 +62,8 @@ namespace _8052Sim.Tests
 		{
 			Stop();
 			Environment.CurrentDirectory = SampleDirectory;
-			Flash.Startup();
-			Cpu8052.HardReset();
+			UI(Flash.Startup);
+			UI(Cpu8052.HardReset);
 		}
 
 		/// <summary>
@@ -74,8 +91,8 @@ namespace _8052Sim.Tests
 			}
 			File.WriteAllLines(Path.Combine(dir, "Code/PaulMon2/pm2_mp3.rst"), rst);
 			Environment.CurrentDirectory = dir;
-			Flash.Startup();
-			Cpu8052.HardReset();
+			UI(Flash.Startup);
+			UI(Cpu8052.HardReset);
 		}
 
 		/// <summary>Runs the CPU until it has executed n more instructions.</summary>
@@ -116,7 +133,7 @@ namespace _8052Sim.Tests
 		/// </summary>
 		public static void Command(Action command)
 		{
-			MainForm.SimulationStateMenu.Text = "";
+			UI(() => MainForm.SimulationStateMenu.Text = "");
 			command();
 			WaitFor(() => MainForm.SimulationStateMenu.Text == "[AT BREAKPOINT]");
 			TakenBreak();
@@ -143,10 +160,10 @@ namespace _8052Sim.Tests
 			Raise(View(MainForm.terminalWindowForm), "OnKeyPress", new KeyPressEventArgs(c));
 		}
 
-		/// <summary>Raises a control's event as Windows Forms does (On&lt;Event&gt;).</summary>
+		/// <summary>Raises a control's event (On&lt;Event&gt;) on the windows' thread.</summary>
 		public static void Raise(Control control, string onEvent, EventArgs e)
 		{
-			typeof(Control).GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] {e});
+			UI(() => typeof(Control).GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] {e}));
 		}
 
 		/// <summary>The list of lines a window shows.</summary>
@@ -157,7 +174,9 @@ namespace _8052Sim.Tests
 
 		public static string[] Lines(Control window)
 		{
-			return View(window).Items.Cast<string>().ToArray();
+			string[] lines = null;
+			UI(() => lines = View(window).Items.Cast<string>().ToArray());
+			return lines;
 		}
 	}
 

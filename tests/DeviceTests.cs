@@ -20,7 +20,7 @@ namespace _8052Sim.Tests
 			Board.Step(5);
 			Assert.Equal(0x5A, Dram.GetPageNumber(0x1).ReadByte(0x234));
 			Assert.Equal(0xC3, Cpu8052.Acc);
-			MainForm.dramMemoryForm.CaptureState();
+			Board.UI(MainForm.dramMemoryForm.CaptureState);
 			Assert.StartsWith("1230: 00 00 00 00 5A", Board.Lines(MainForm.dramMemoryForm)[0x123]);
 		}
 

@@ -34,7 +34,7 @@ namespace _8052Sim.Tests
 			Assert.Equal(new[] {"Code\\Main\\Segment0\\main0.rst", Main1, Pm2},
 				MainForm.SourceFileMenu.MenuItems.Cast<MenuItem>().Select(item => item.Text).ToArray());
 
-			MainForm.globalVariablesForm.CaptureState();
+			Board.UI(MainForm.globalVariablesForm.CaptureState);
 			string[] globals = Board.Lines(MainForm.globalVariablesForm);
 			Assert.Contains(globals, line => line.EndsWith("DSEG:0030 _counter0 = " + Cpu8052.GetInternalRam(0x30).ToString("X2")));
 			Assert.Contains(globals, line => line.Contains("XSEG:0001 _buf1 = "));
@@ -65,9 +65,9 @@ namespace _8052Sim.Tests
 			Board.LoadSample();
 
 			// a breakpoint by double-click on main's label line lands on its first instruction
-			MainForm.SourceViewJumpTo(Main1);
 			ListBox source = Board.View(Board.Form);
-			source.SelectedIndex = 12 - 1;
+			Board.UI(() => MainForm.SourceViewJumpTo(Main1));
+			Board.UI(() => source.SelectedIndex = 12 - 1);
 			Board.Raise(source, "OnDoubleClick", System.EventArgs.Empty);
 			Assert.StartsWith("* ", (string)source.Items[13 - 1]);
 			Board.Command(CommandFifo.Run);
@@ -90,8 +90,8 @@ namespace _8052Sim.Tests
 			// the step breakpoints are gone, the user's stays until toggled off
 			Assert.Null(Flash.BreakpointAt(0x1200E));
 			Assert.NotNull(Flash.BreakpointAt(0x12000));
-			MainForm.SourceViewJumpTo(Main1);
-			source.SelectedIndex = 12 - 1;
+			Board.UI(() => MainForm.SourceViewJumpTo(Main1));
+			Board.UI(() => source.SelectedIndex = 12 - 1);
 			Board.Raise(source, "OnDoubleClick", System.EventArgs.Empty);
 			Assert.Null(Flash.BreakpointAt(0x12000));
 

@@ -26,7 +26,7 @@ namespace _8052Sim.Tests
 				"0030: 61 62 0D 63 0A 64 00 ; 'ab', CR, 'c', LF, 'd'");
 			Board.RunUntil(() => Cpu8052.Pc == 0x0010 && Cpu8052.Acc == 0);
 			Assert.Equal(new[] {"cb", " d"}, TerminalWindowForm.TransmittedLines);
-			MainForm.terminalWindowForm.CaptureState();
+			Board.UI(MainForm.terminalWindowForm.CaptureState);
 			Assert.Equal(new[] {"cb", " d"}, Board.Lines(MainForm.terminalWindowForm));
 		}
 
@@ -34,27 +34,30 @@ namespace _8052Sim.Tests
 		public void RegisterBoxesSetTheRegistersInTheChosenBase()
 		{
 			Board.Load("0000: 80 FE   ; SJMP $");
-			Control form = MainForm.generalPurposeRegsForm;
-			TextBox regA = (TextBox)form.Controls.Find("regA", true)[0];
-			TextBox regR3 = (TextBox)form.Controls.Find("regR3", true)[0];
+			Board.UI(() =>
+			{
+				Control form = MainForm.generalPurposeRegsForm;
+				TextBox regA = (TextBox)form.Controls.Find("regA", true)[0];
+				TextBox regR3 = (TextBox)form.Controls.Find("regR3", true)[0];
 
-			regA.Text = "5A";
-			Assert.Equal(0x5A, Cpu8052.Acc);
-			regA.Text = "";
-			Assert.Equal(0, Cpu8052.Acc);
-			Assert.Equal("00", regA.Text);
-			regA.Text = "G";
-			Assert.Equal(0, Cpu8052.Acc);
+				regA.Text = "5A";
+				Assert.Equal(0x5A, Cpu8052.Acc);
+				regA.Text = "";
+				Assert.Equal(0, Cpu8052.Acc);
+				Assert.Equal("00", regA.Text);
+				regA.Text = "G";
+				Assert.Equal(0, Cpu8052.Acc);
 
-			((RadioButton)form.Controls.Find("displayBin", true)[0]).Checked = true;
-			Assert.Equal("00000000", regA.Text);
-			regR3.Text = "101";
-			Assert.Equal(5, Cpu8052.GetR(3));
-			Assert.Equal("0000000000000000", form.Controls.Find("regPc", true)[0].Text);
-			((RadioButton)form.Controls.Find("displayDec", true)[0]).Checked = true;
-			Assert.Equal("5", regR3.Text);
-			((RadioButton)form.Controls.Find("displayHex", true)[0]).Checked = true;
-			Assert.Equal("05", regR3.Text);
+				((RadioButton)form.Controls.Find("displayBin", true)[0]).Checked = true;
+				Assert.Equal("00000000", regA.Text);
+				regR3.Text = "101";
+				Assert.Equal(5, Cpu8052.GetR(3));
+				Assert.Equal("0000000000000000", form.Controls.Find("regPc", true)[0].Text);
+				((RadioButton)form.Controls.Find("displayDec", true)[0]).Checked = true;
+				Assert.Equal("5", regR3.Text);
+				((RadioButton)form.Controls.Find("displayHex", true)[0]).Checked = true;
+				Assert.Equal("05", regR3.Text);
+			});
 		}
 
 		[Fact]
@@ -72,7 +75,7 @@ namespace _8052Sim.Tests
 			Assert.Contains("***XSEG:0001 _buf1 = 67", globals);
 			Assert.Contains("***BSEG:0001 _flag1 = TRUE", globals);
 			Assert.Contains("   DSEG:0030 _counter0 = " + Cpu8052.GetInternalRam(0x30).ToString("X2"), globals);
-			MainForm.globalVariablesForm.CaptureState();
+			Board.UI(MainForm.globalVariablesForm.CaptureState);
 			Assert.Contains("   DSEG:0031 _counter1 = 01", Board.Lines(MainForm.globalVariablesForm));
 		}
 	}

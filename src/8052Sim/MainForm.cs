@@ -29,6 +29,7 @@ namespace _8052Sim
 		private System.Windows.Forms.ListBox sourceView;
 		private System.Windows.Forms.MenuItem windowsMenu;
 		private string sourceViewFile;
+		private int nextWindowTop = 0;
 
 		/// <summary>The terminal window (the same as terminalWindowForm).</summary>
 		public static TerminalWindowForm TerminalWindow
@@ -101,6 +102,8 @@ namespace _8052Sim
 			CurrentSegment = segment;
 
 			this.ClientSize = new System.Drawing.Size(640, 480);
+			this.StartPosition = FormStartPosition.Manual;
+			this.Location = new Point(0, 0);
 			this.Controls.Add(this.sourceView);
 			this.Controls.Add(segment);
 			this.Text = "8052 Simulator";
@@ -110,6 +113,9 @@ namespace _8052Sim
 		/// <summary>A checked item in the Windows menu that shows and hides the window.</summary>
 		private MenuItem AddWindow(Form window, string text, bool visible)
 		{
+			window.StartPosition = FormStartPosition.Manual;
+			window.Location = new Point(this.Width + 10, nextWindowTop);
+			nextWindowTop += visible ? window.Height + 10 : 30;
 			MenuItem toggle = windowsMenu.MenuItems.Add(text, new EventHandler(WindowToggle_Click));
 			toggle.Tag = window;
 			toggle.Checked = visible;
@@ -142,6 +148,15 @@ namespace _8052Sim
 				BreakpointManager.AddFlashBreakpoint(address);
 			SourceViewJumpTo(sourceViewFile);
 			sourceView.SelectedIndex = line;
+		}
+
+		/// <summary>Runs the action on the windows' thread (the simulation thread shows its state through this).</summary>
+		public static void OnWindowThread(MethodInvoker action)
+		{
+			if (mainForm.InvokeRequired)
+				mainForm.Invoke(action);
+			else
+				action();
 		}
 
 		/// <summary>Shows the lines of the file, those with a breakpoint marked "*".</summary>
@@ -189,7 +204,13 @@ namespace _8052Sim
 			string text = numericBase == 2 ? Convert.ToString(value, 2).PadLeft(binaryDigits, '0') : value.ToString(format);
 			bool isChanged = box.Text != text;
 			if (isChanged)
+			{
+				// a caret at the end stays there, so that typing goes on after what was typed
+				bool caretAtEnd = box.SelectionStart == box.Text.Length;
 				box.Text = text;
+				if (caretAtEnd)
+					box.SelectionStart = text.Length;
+			}
 			box.BackColor = isChanged ? changed : unchanged;
 		}
 

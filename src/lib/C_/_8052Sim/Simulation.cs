@@ -110,8 +110,9 @@ namespace _8052Sim
 			//Remember the running state for next time...
 			wasRunning = isRunning;
 
-			//Sometimes we have to break...
+			//Sometimes we have to break... (shown on the windows' thread)
 			if (doDebuggerBreak)
+			MainForm.OnWindowThread (delegate
 			{
 				MainForm.SimulationStateMenu.Text = "[AT BREAKPOINT]";
 				MainForm.generalPurposeRegsForm.CaptureState();
@@ -128,7 +129,7 @@ namespace _8052Sim
 
 				//Source view at the break
 				MainForm.SourceViewJumpToPC ();
-			}
+			});
 		}
 
 		/// <summary>Perform a Restart (reset all cpu/peripherals)</summary>
@@ -136,11 +137,14 @@ namespace _8052Sim
 		{
 			Debugger.Log (0, "Simulation", "--RESTART--\n");
 			Break ();
-			MainForm.SimulationStateMenu.Text = "[AT BREAKPOINT]";
-			Cpu8052.HardReset ();
+			MainForm.OnWindowThread (delegate
+			{
+				MainForm.SimulationStateMenu.Text = "[AT BREAKPOINT]";
+				Cpu8052.HardReset ();
 
-			//Source view at the break
-			MainForm.SourceViewJumpToPC ();
+				//Source view at the break
+				MainForm.SourceViewJumpToPC ();
+			});
 		}
 
 
@@ -209,7 +213,7 @@ namespace _8052Sim
 		/// <summary>Perform a Run ("Simulation State = RUNNING").</summary>
 		static void Run ()
 		{
-			MainForm.SimulationStateMenu.Text = "[RUNNING]";
+			MainForm.OnWindowThread (delegate { MainForm.SimulationStateMenu.Text = "[RUNNING]"; });
 			isRunning = true;
 			breakWhenSPBelowActive = false;
 		}
