@@ -12,16 +12,16 @@ namespace _8052Sim.Tests
 		public void MovxWritesAndReadsTheDramPages()
 		{
 			Board.Load(
-				"0000: 90 12 34   ; MOV DPTR,#1234",
+				"0000: 90 1A 34   ; MOV DPTR,#1A34",
 				"0003: 74 5A F0   ; MOV A,#5A, MOVX @DPTR,A",
 				"0006: 90 F0 01   ; MOV DPTR,#F001",
 				"0009: E0         ; MOVX A,@DPTR");
 			Dram.GetPageNumber(0xF).WriteByte(0x001, 0xC3);
 			Board.Step(5);
-			Assert.Equal(0x5A, Dram.GetPageNumber(0x1).ReadByte(0x234));
+			Assert.Equal(0x5A, Dram.GetPageNumber(0x1).ReadByte(0xA34));
 			Assert.Equal(0xC3, Cpu8052.Acc);
 			Board.UI(MainForm.dramMemoryForm.CaptureState);
-			Assert.StartsWith("1230: 00 00 00 00 5A", Board.Lines(MainForm.dramMemoryForm)[0x123]);
+			Assert.StartsWith("1A30: 00 00 00 00 5A", Board.Lines(MainForm.dramMemoryForm)[0x1A3]);
 		}
 
 		[Fact]
