@@ -190,18 +190,20 @@ namespace _8052Sim
 
 		public static void Reg8ToText(int numericBase, byte value, TextBox box, Color changed, Color unchanged)
 		{
-			RegToText(numericBase == 2 ? 8 : 0, numericBase == 16 ? "X2" : "D", numericBase, value, box, changed, unchanged);
+			RegToText(numericBase, value, 2, box, changed, unchanged);
 		}
 
 		public static void Reg16ToText(int numericBase, ushort value, TextBox box, Color changed, Color unchanged)
 		{
-			RegToText(numericBase == 2 ? 16 : 0, numericBase == 16 ? "X4" : "D", numericBase, value, box, changed, unchanged);
+			RegToText(numericBase, value, 4, box, changed, unchanged);
 		}
 
-		/// <summary>The value in the base into the box, coloured changed where the text changes.</summary>
-		private static void RegToText(int binaryDigits, string format, int numericBase, int value, TextBox box, Color changed, Color unchanged)
+		/// <summary>The value in base 16, 10 or 2 (hex and binary with all their digits) into the box, coloured changed where the text changes.</summary>
+		private static void RegToText(int numericBase, int value, int hexDigits, TextBox box, Color changed, Color unchanged)
 		{
-			string text = numericBase == 2 ? Convert.ToString(value, 2).PadLeft(binaryDigits, '0') : value.ToString(format);
+			string text = Convert.ToString(value, numericBase).ToUpper();
+			if (numericBase != 10)
+				text = text.PadLeft(numericBase == 16 ? hexDigits : 4 * hexDigits, '0');
 			bool isChanged = box.Text != text;
 			if (isChanged)
 			{
