@@ -62,10 +62,9 @@ namespace _8052Sim
 
 		private void Form_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// just hide the form, don't destroy it
+			// just hide the form (as its toggle does), don't destroy it
 			e.Cancel = true;
-			Toggle.Checked = !Toggle.Checked;
-			this.Visible = Toggle.Checked;
+			Toggle.PerformClick();
 		}
 	}
 }
