@@ -227,6 +227,51 @@ namespace _8052Sim.Tests
 		}
 
 		[Fact]
+		public void TimersCountEachMachineCycleFromTheLowRegisterAndTimer1HoldsInMode3()
+		{
+			Board.Load(
+				"0000: 75 89 31   ; MOV TMOD,#31: timer 0 in mode 1, timer 1 in mode 3",
+				"0003: 75 8C 12   ; MOV TH0,#12",
+				"0006: 75 8A FF   ; MOV TL0,#FF",
+				"0009: 75 8B FF   ; MOV TL1,#FF",
+				"000C: 75 88 50   ; MOV TCON,#50: TR0, TR1",
+				"000F: A3         ; INC DPTR: two machine cycles",
+				"0010: 75 89 30   ; MOV TMOD,#30: timer 0 in mode 0 (13 bits)",
+				"0013: 75 8A 1F   ; MOV TL0,#1F",
+				"0016: A3         ; INC DPTR");
+			Board.Step(6);
+			Assert.Equal(new byte[] {0x13, 0x01}, new[] {Cpu8052.Th0, Cpu8052.Tl0});
+			Assert.Equal(0xFF, Cpu8052.Tl1);
+			Assert.Equal(0x50, Cpu8052.Tcon);
+			Board.Step(3);
+			Assert.Equal(new byte[] {0x14, 0x01}, new[] {Cpu8052.Th0, Cpu8052.Tl0});
+		}
+
+		[Fact]
+		public void ExternalInterruptsAreTakenOnTheirRequestFlagsNotTheirTriggerType()
+		{
+			Board.Load(
+				"0000: 02 00 30   ; LJMP 0030",
+				"0003: 32         ; external 0: RETI",
+				"0013: 32         ; external 1: RETI",
+				"0030: 75 A8 85   ; MOV IE,#85: EA, EX0, EX1",
+				"0033: 75 88 05   ; MOV TCON,#05: both edge-triggered, no request",
+				"0036: D2 89      ; SETB IE0",
+				"0038: D2 8B      ; SETB IE1",
+				"003A: 80 FE      ; SJMP $");
+			Board.Step(3);
+			Assert.Equal(0x0036, Cpu8052.Pc);
+			Board.Step();
+			Assert.Equal(0x0003, Cpu8052.Pc);
+			Assert.Equal(0x05, Cpu8052.Tcon);
+			Board.Step(2);
+			Assert.Equal(0x0013, Cpu8052.Pc);
+			Assert.Equal(0x05, Cpu8052.Tcon);
+			Board.Step();
+			Assert.Equal(0x003A, Cpu8052.Pc);
+		}
+
+		[Fact]
 		public void CjneRnJumpsWhenDifferentAndSetsTheCarryWhenLess()
 		{
 			Board.Load(

@@ -223,6 +223,7 @@ namespace             _8052Sim
             this.regDptr.TabIndex = 12;
             this.regDptr.Text = "0000000000000000";
             this.regDptr.WordWrap = false;
+            this.regDptr.TextChanged += new System.EventHandler(this.regDptr_TextChanged);
             // 
             // label11
             // 
@@ -616,6 +617,13 @@ namespace             _8052Sim
         {
             TextBox tb = (TextBox)sender;
             Cpu8052.Dpl = (byte)MainForm.TextToValue(numericBase, tb.Text);
+            CaptureState();
+        }
+
+        private void regDptr_TextChanged(object sender, System.EventArgs e)
+        {
+            TextBox tb = (TextBox)sender;
+            Cpu8052.Dptr = (ushort)MainForm.TextToValue(numericBase, tb.Text);
             CaptureState();
         }
 

@@ -479,7 +479,7 @@ namespace _8052Sim
 				// Latch a rising edge of external interrupt 0
 				//
 				if( !wasInt0 && Xilinx.INT0)
-					Tcon |= 0x01;
+					Tcon |= 0x02;
 				wasInt0 = Xilinx.INT0;
 
 				if( (Ie&0x80) != 0 && !currentlyServicingAnInterrupt)
@@ -492,11 +492,11 @@ namespace _8052Sim
 		{
 			for(int iPass = 1; iPass>=0; iPass--)
 			{
-				if( (Ip&0x01) == (iPass==1?0x01:0x00) && (Ie&0x01) != 0 && (Tcon&0x01) != 0)
+				if( (Ip&0x01) == (iPass==1?0x01:0x00) && (Ie&0x01) != 0 && (Tcon&0x02) != 0)
 				{
 					PushStack( Pc);
 					Pc = 0x0003;
-					Tcon &= 0xfe;
+					Tcon &= 0xfd;
 					currentlyServicingAnInterrupt = true;
 				}
 				else if( (Ip&0x02) == (iPass==1?0x02:0x00) && (Ie&0x02) != 0 && (Tcon&0x20) != 0)
@@ -506,11 +506,11 @@ namespace _8052Sim
 					Tcon &= 0xDF;
 					currentlyServicingAnInterrupt = true;
 				}
-				else if( (Ip&0x04) == (iPass==1?0x04:0x00) && (Ie&0x04) != 0 && (Tcon&0x04) != 0)
+				else if( (Ip&0x04) == (iPass==1?0x04:0x00) && (Ie&0x04) != 0 && (Tcon&0x08) != 0)
 				{
 					PushStack( Pc);
 					Pc = 0x13;
-					Tcon &= 0xfb;
+					Tcon &= 0xf7;
 					currentlyServicingAnInterrupt = true;
 				}
 				else if( (Ip&0x08) == (iPass==1?0x08:0x00) && (Ie&0x08) != 0 && (Tcon&0x80) != 0)
@@ -572,7 +572,7 @@ namespace _8052Sim
 						timer1OscilatorDivider++;
 				
 					if(
-						( isTimer0? timer0OscilatorDivider:timer1OscilatorDivider) == 12 * 2 
+						( isTimer0? timer0OscilatorDivider:timer1OscilatorDivider) == 12 
 					   )
 					{
 						if( isTimer0)
@@ -609,7 +609,9 @@ namespace _8052Sim
 					TimerTickMode2( isTimer0);
 					break;
 				case 3:
-					TimerTickMode3( isTimer0);
+					// Timer 1 in mode 3 holds its count
+					if( isTimer0)
+						TimerTickMode3( isTimer0);
 					break;
 				default:
 					Debug.Assert(false);
@@ -620,24 +622,24 @@ namespace _8052Sim
 		static void TimerTickMode0( bool isTimer0)
 		{
 			//
-			// The low bits count in the Thx register (Pulse Swallow Counter)
+			// The low bits count in the Tlx register (Prescaler)
 			//
 			if( isTimer0)
-				Th0 = (byte)((Th0+1)&0x1f);
+				Tl0 = (byte)((Tl0+1)&0x1f);
 			else
-				Th1 = (byte)((Th1+1)&0x1f);
+				Tl1 = (byte)((Tl1+1)&0x1f);
 			
-			if(( isTimer0 ? Th0 : Th1) == 0)
+			if(( isTimer0 ? Tl0 : Tl1) == 0)
 			{
 				//
-				// The upper on the Tlx register (Prescaler)
+				// The upper on the Thx register
 				//
 				if( isTimer0)
-					Tl0 = (byte)(Tl0 + 1);
+					Th0 = (byte)(Th0 + 1);
 				else
-					Tl1 = (byte)(Tl1 + 1);
+					Th1 = (byte)(Th1 + 1);
 				
-				if(( isTimer0 ? Tl0 : Tl1) == 0)
+				if(( isTimer0 ? Th0 : Th1) == 0)
 					TimerOverflow( isTimer0);
 			}
 		}
@@ -645,24 +647,24 @@ namespace _8052Sim
 		static void TimerTickMode1( bool isTimer0)
 		{
 			//
-			// The low bits count in the Thx register
+			// The low bits count in the Tlx register
 			//
 			if( isTimer0)
-				Th0++;
+				Tl0++;
 			else
-				Th1++;
+				Tl1++;
 			
-			if(( isTimer0 ? Th0 : Th1) == 0)
+			if(( isTimer0 ? Tl0 : Tl1) == 0)
 			{
 				//
-				// The upper on the Tlx register
+				// The upper on the Thx register
 				//
 				if( isTimer0)
-					Tl0++;
+					Th0++;
 				else
-					Tl1++;
+					Th1++;
 				
-				if(( isTimer0 ? Tl0 : Tl1) == 0)
+				if(( isTimer0 ? Th0 : Th1) == 0)
 					TimerOverflow( isTimer0);
 			}
 		}
