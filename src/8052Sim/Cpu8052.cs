@@ -49,11 +49,7 @@ namespace _8052Sim
 		{
 			MainForm.TerminalWindow.Clear();
 			
-			for( int i=0; i<internalRam.Length; i++)
-			{
-				Random rnd = new Random();
-				rnd.NextBytes(internalRam);
-			}
+			new Random().NextBytes(internalRam);
 			Pc = 0;
 			Dptr = 0;
 			Acc = 0;
@@ -82,13 +78,12 @@ namespace _8052Sim
 		static void FetchNextInstruction()
 		{
 			currentInstruction = InstructionInterpreter.FigureInstruction
-								((byte)Flash.GetByte( Pc, Flash.A16),
-								(byte)Flash.GetByte( (ushort)(Pc+1), Flash.A16),
-								(byte)Flash.GetByte( (ushort)(Pc+2), Flash.A16));
+								(Flash.GetByte( Pc, Flash.A16),
+								Flash.GetByte( (ushort)(Pc+1), Flash.A16),
+								Flash.GetByte( (ushort)(Pc+2), Flash.A16));
 				
 				nCrystalCyclesRemainingBeforeInstructionExecuted
-					= currentInstruction.ExecutionTimeInCycles
-						*							 12;
+					= currentInstruction.ExecutionTimeInCycles * 12;
 				
 				Debug.Assert( nCrystalCyclesRemainingBeforeInstructionExecuted > 0 );
 		}
@@ -133,11 +128,11 @@ namespace _8052Sim
 		{
 			get
 			{
-				return (sfrRegisters[0xd0] & 128) != 0;
+				return (Psw & 128) != 0;
 			}
 			set
 			{
-				sfrRegisters[0xd0] = (byte)((sfrRegisters[0xd0] & 127) | (value?128:0));
+				Psw = (byte)((Psw & 127) | (value?128:0));
 			}
 		}
 		
@@ -145,11 +140,11 @@ namespace _8052Sim
 		{
 			get
 			{
-				return (sfrRegisters[0xd0] & 4) != 0;
+				return (Psw & 4) != 0;
 			}
 			set
 			{
-				sfrRegisters[0xd0] = (byte)((sfrRegisters[0xd0] & 0xfB) | (value?4:0));
+				Psw = (byte)((Psw & 0xfB) | (value?4:0));
 			}
 		}
 		
@@ -157,11 +152,11 @@ namespace _8052Sim
 		{
 			get
 			{
-				return (sfrRegisters[0xd0] & 64) != 0;
+				return (Psw & 64) != 0;
 			}
 			set
 			{
-				sfrRegisters[0xd0] = (byte)((sfrRegisters[0xd0] & 0xbf) | (value?64:0));
+				Psw = (byte)((Psw & 0xbf) | (value?64:0));
 			}
 		}
 		
@@ -361,19 +356,19 @@ namespace _8052Sim
 		public static void SetR( int index, byte val)
 		{
 			Debug.Assert( index>=0 && index<=7);
-			SetInternalRam( ((Psw>>3)&3)*8 + index, (byte)val);
+			SetInternalRam( ((Psw>>3)&3)*8 + index, val);
 		}
 
 		public static byte GetR( int index)
 		{
 			Debug.Assert( index>=0 && index<=7);
-			return (byte)internalRam[((Psw>>3)&3)*8 + index];
+			return internalRam[((Psw>>3)&3)*8 + index];
 		}
 
 		public static void SetP( int index, byte val)
 		{
 			Debug.Assert( index>=0 && index<=3);
-			SetSfrRegister(0x80+ index*16, (byte)val);
+			SetSfrRegister(0x80+ index*16, val);
 		}
 
 		public static byte GetP( int index)
@@ -391,7 +386,7 @@ namespace _8052Sim
 		public static void SetInternalRam( int index, byte val)
 		{
 			Debug.Assert( index>=0 && index<=255);
-			internalRam[index] = (byte)val;
+			internalRam[index] = val;
 		}
 		
 		public static byte GetDirect( int index)
@@ -424,14 +419,14 @@ namespace _8052Sim
 			get
 			{
 				IInstruction inst = InstructionInterpreter.FigureInstruction
-										((byte)Flash.GetByte( Pc, Flash.A16),
-										(byte)Flash.GetByte( (ushort)(Pc+1), Flash.A16),
-										(byte)Flash.GetByte( (ushort)(Pc+2), Flash.A16));
+										(Flash.GetByte( Pc, Flash.A16),
+										Flash.GetByte( (ushort)(Pc+1), Flash.A16),
+										Flash.GetByte( (ushort)(Pc+2), Flash.A16));
 				
 				return inst.AddressOverInstruction(Pc,
-					(byte)Flash.GetByte( Pc, Flash.A16),
-					(byte)Flash.GetByte( (ushort)(Pc+1), Flash.A16),
-					(byte)Flash.GetByte( (ushort)(Pc+2), Flash.A16));
+					Flash.GetByte( Pc, Flash.A16),
+					Flash.GetByte( (ushort)(Pc+1), Flash.A16),
+					Flash.GetByte( (ushort)(Pc+2), Flash.A16));
 			}
 		}
 
@@ -440,14 +435,14 @@ namespace _8052Sim
 			get
 			{
 				IInstruction inst = InstructionInterpreter.FigureInstruction
-										((byte)Flash.GetByte( Pc, Flash.A16),
-										(byte)Flash.GetByte( (ushort)(Pc+1), Flash.A16),
-										(byte)Flash.GetByte( (ushort)(Pc+2), Flash.A16));
+										(Flash.GetByte( Pc, Flash.A16),
+										Flash.GetByte( (ushort)(Pc+1), Flash.A16),
+										Flash.GetByte( (ushort)(Pc+2), Flash.A16));
 				
 				return inst.AddressIntoInstruction(Pc,
-												(byte)Flash.GetByte( Pc, Flash.A16),
-												(byte)Flash.GetByte( (ushort)(Pc+1), Flash.A16),
-												(byte)Flash.GetByte( (ushort)(Pc+2), Flash.A16));
+												Flash.GetByte( Pc, Flash.A16),
+												Flash.GetByte( (ushort)(Pc+1), Flash.A16),
+												Flash.GetByte( (ushort)(Pc+2), Flash.A16));
 			}
 		}
 		
@@ -740,9 +735,9 @@ namespace _8052Sim
 		static void ExecuteInstruction()
 		{			
 			currentInstruction.Execute(Pc,
-										(byte)Flash.GetByte( Pc, Flash.A16),
-										(byte)Flash.GetByte( (ushort)(Pc+1), Flash.A16),
-										(byte)Flash.GetByte( (ushort)(Pc+2), Flash.A16));
+										Flash.GetByte( Pc, Flash.A16),
+										Flash.GetByte( (ushort)(Pc+1), Flash.A16),
+										Flash.GetByte( (ushort)(Pc+2), Flash.A16));
 		}
 		
 		public static byte Stack( int offset)
@@ -752,12 +747,12 @@ namespace _8052Sim
 
 		public static byte PopStack()
 		{
-			return GetInternalRam( ((byte)(Sp--)) );
+			return GetInternalRam( Sp--);
 		}
 
 		public static void PushStack( byte val)
 		{
-			SetInternalRam( ++Sp, (byte)val);
+			SetInternalRam( ++Sp, val);
 		}
 
 		public static void PushStack( ushort val)
@@ -807,7 +802,7 @@ namespace _8052Sim
 		{
 			Debug.Assert(index>=0x80 && index<=0xff);
 			
-			sfrRegisters[index] = (byte)val;
+			sfrRegisters[index] = val;
 			
 			switch( index)
 			{
@@ -834,7 +829,7 @@ namespace _8052Sim
 				// select flash bank
 				case 0xb0:
 				{
-					Flash.A16 = ((val&0x10)==0)?false:true;
+					Flash.A16 = (val&0x10)!=0;
 					MainForm.CurrentSegment.BackColor = Flash.A16?Color.LightGreen:Color.LightSalmon;
 					break;
 				}
@@ -845,16 +840,16 @@ namespace _8052Sim
 		public static bool GetBit( byte bitNumber)
 		{
 			if( bitNumber<=0x7f)
-				return (internalRam[ 0x20 + bitNumber/8] & (1<<(bitNumber&0x7))) != 0?true:false;
+				return (internalRam[ 0x20 + bitNumber/8] & (1<<(bitNumber&0x7))) != 0;
 			switch( bitNumber)
 			{
 				case 0x91:
 				{
-					bool ack = ((GetSfrRegister( bitNumber&0xf8) & (1<<(bitNumber&0x7))) != 0?true:false);
+					bool ack = ((GetSfrRegister( bitNumber&0xf8) & (1<<(bitNumber&0x7))) != 0);
 					return Sta013.I2CAck(ack);
 				}
 				default:
-					return (GetSfrRegister( bitNumber&0xf8) & (1<<(bitNumber&0x7))) != 0?true:false;
+					return (GetSfrRegister( bitNumber&0xf8) & (1<<(bitNumber&0x7))) != 0;
 			}							
 		}
 
