@@ -136,7 +136,7 @@ namespace _8052Sim
 			ScanMapFile(MainForm.SourceFileMenu, "Code\\Main\\Segment1\\Main1.map");
 			currentFilename = SlashToBackslash("Code/PaulMon2/pm2_mp3.rst");
 			ScanRstFile(FileCache.TheCachedFile(currentFilename));
-			AddFileToSourceMenu(SlashToBackslash(currentFilename));
+			AddFileToSourceMenu(currentFilename);
 			ScanHexFile("complete.hex");
 		}
 		
@@ -153,13 +153,13 @@ namespace _8052Sim
 				Match m = r.Match(line);
 				if (m.Success)
 				{
-					byte byLoadRecLen = byte.Parse(SlashToBackslash(m.Groups["LoadRecLen"].Value), System.Globalization.NumberStyles.AllowHexSpecifier);
-					ushort usOffset = ushort.Parse(SlashToBackslash(m.Groups["Offset"].Value), System.Globalization.NumberStyles.AllowHexSpecifier);
-					byte byRecType =  byte.Parse(SlashToBackslash(m.Groups["RecType"].Value), System.Globalization.NumberStyles.AllowHexSpecifier);
-					byte byChkSum =  byte.Parse(SlashToBackslash(m.Groups["ChkSum"].Value), System.Globalization.NumberStyles.AllowHexSpecifier);
+					byte byLoadRecLen = byte.Parse(m.Groups["LoadRecLen"].Value, System.Globalization.NumberStyles.AllowHexSpecifier);
+					ushort usOffset = ushort.Parse(m.Groups["Offset"].Value, System.Globalization.NumberStyles.AllowHexSpecifier);
+					byte byRecType =  byte.Parse(m.Groups["RecType"].Value, System.Globalization.NumberStyles.AllowHexSpecifier);
+					byte byChkSum =  byte.Parse(m.Groups["ChkSum"].Value, System.Globalization.NumberStyles.AllowHexSpecifier);
 					byte[] byData = new byte[iParamCount];
 					for (int i = 0; i < iParamCount; i++)
-						byData[i] =  byte.Parse(SlashToBackslash(m.Groups["data" + i.ToString()].Value), System.Globalization.NumberStyles.AllowHexSpecifier);
+						byData[i] =  byte.Parse(m.Groups["data" + i.ToString()].Value, System.Globalization.NumberStyles.AllowHexSpecifier);
 					
 					switch (byRecType)
 					{
@@ -198,7 +198,7 @@ namespace _8052Sim
 		{
 			Debug.Assert(data[0] == 0 || data[0] == (1 << 4));
 			Debug.Assert(data[1] == 0);
-			hexReaderCurrentSegment = ((data[0] == 0 && data[1] == 0) ? false : true);
+			hexReaderCurrentSegment = !(data[0] == 0 && data[1] == 0);
 		}
 		
 		private static void HexFile_HandleStartSegmentAddressRecord()
@@ -240,7 +240,6 @@ namespace _8052Sim
 		{
 			Match m = null;
 			string[] lines = FileCache.File(mapFileToScan);
-			int numLine = 1;
 			foreach (string line in lines)
 			{
 				m = regexScanMapFileModule.Match(line);
@@ -251,10 +250,8 @@ namespace _8052Sim
 					System.Diagnostics.Debugger.Log(0, "ScanRstFile", "Scanning file " + currentFilename + "...\n");
 					ScanRstFile(FileCache.TheCachedFile(currentFilename));
 				}
-				numLine++;
 			}
 
-			numLine = 1;
 			string segmentName = null;
 			ushort baseAddress = 0;
 			ushort segmentSize = 0;
@@ -268,9 +265,9 @@ namespace _8052Sim
 				{
 					if (currentSymbol != null)
 						GlobalsForm.AddSymbol(segmentName, currentSymbol, currentAddress, (ushort)(baseAddress + segmentSize - currentAddress));
-					segmentName = SlashToBackslash(m.Groups["segment"].Value);
-					baseAddress = ushort.Parse(SlashToBackslash(m.Groups["startAddress"].Value), System.Globalization.NumberStyles.AllowHexSpecifier);
-					segmentSize = ushort.Parse(SlashToBackslash(m.Groups["size"].Value), System.Globalization.NumberStyles.AllowHexSpecifier);
+					segmentName = m.Groups["segment"].Value;
+					baseAddress = ushort.Parse(m.Groups["startAddress"].Value, System.Globalization.NumberStyles.AllowHexSpecifier);
+					segmentSize = ushort.Parse(m.Groups["size"].Value, System.Globalization.NumberStyles.AllowHexSpecifier);
 					if (string.Compare(segmentName, "XSEG", true) == 0)
 						currentRegexSymbol = 3;
 					else if (string.Compare(segmentName, "DSEG", true) == 0)
@@ -286,8 +283,8 @@ namespace _8052Sim
 					m = regexScanMapFileSymbol[currentRegexSymbol].Match(line);
 					if (m.Success)
 					{
-						ushort addr = ushort.Parse(SlashToBackslash(m.Groups["addr"].Value), System.Globalization.NumberStyles.AllowHexSpecifier);
-						string symbol = SlashToBackslash(m.Groups["symbol"].Value);
+						ushort addr = ushort.Parse(m.Groups["addr"].Value, System.Globalization.NumberStyles.AllowHexSpecifier);
+						string symbol = m.Groups["symbol"].Value;
 						if (currentSymbol != null)
 							GlobalsForm.AddSymbol(segmentName, currentSymbol, currentAddress, (ushort)(addr - currentAddress));
 						currentAddress = addr;
@@ -300,7 +297,6 @@ namespace _8052Sim
 					if (m.Success)
 						segmentName = null;
 				}
-				numLine++;
 			}
 		}
 
