@@ -8,7 +8,7 @@ namespace _8052Sim.Instruction
         }
         public override ushort AddressIntoInstruction(ushort address, byte b1, byte b2, byte b3)
         {
-            return (ushort)(((address + 2) & 0xF800) + (((ushort)(b1 & 0xE0)) << 3) + ((ushort)b2));
+            return (ushort)(((address + 2) & 0xF800) + ((b1 & 0xE0) << 3) + b2);
         }
         public override void Execute(ushort address, byte b1, byte b2, byte b3)
         {

@@ -9,20 +9,18 @@ namespace _8052Sim.Instruction
 
         public override ushort AddressIntoInstruction(ushort address, byte b1, byte b2, byte b3)
         {
-            if (b2 >= 128) //negativsprung
+            if (b2 >= 128) // backward jump
             {
                 int i = 256 - b2;
-                return (ushort )((int)Cpu8052.Pc + 2 - i);
+                return (ushort)(Cpu8052.Pc + 2 - i);
             }
-            else //positivsprung
-                return (ushort)((int)Cpu8052.Pc + 2 + b2);
-
-           }
+            else // forward jump
+                return (ushort)(Cpu8052.Pc + 2 + b2);
+        }
 
         public override ushort AddressOverInstruction(ushort address, byte b1, byte b2, byte b3)
         {
-            return this.AddressIntoInstruction(address,b1,b2,b3);
-                       
+            return AddressIntoInstruction(address, b1, b2, b3);
         }
 
         public override void Execute(ushort address, byte b1, byte b2, byte b3)

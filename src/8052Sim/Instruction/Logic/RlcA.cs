@@ -15,7 +15,7 @@ namespace _8052Sim.Instruction
             int c = Cpu8052.Acc;
 
             Cpu8052.Acc = (byte)((aux ? 1 : 0) + (c * 2));
-            Cpu8052.Psw_C = (c & 0x80) == 0 ? false : true;
+            Cpu8052.Psw_C = (c & 0x80) != 0;
         }
     }
 }
