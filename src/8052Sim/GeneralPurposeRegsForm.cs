@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace             _8052Sim
+namespace _8052Sim
 {
     public class GeneralPurposeRegsForm : System.Windows.Forms.Form
     {

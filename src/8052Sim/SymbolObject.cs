@@ -53,10 +53,10 @@ namespace _8052Sim
 						resultString += result16.ToString ("X4");
 						break;
 					case 4 :
-						UInt64 result32 = (UInt64) (Cpu8052.GetInternalRam (address) + 
+						UInt64 result32 = Cpu8052.GetInternalRam (address) + 
 							((UInt64) Cpu8052.GetInternalRam (address + 1) << 8) + 
 							((UInt64) Cpu8052.GetInternalRam (address + 2) << 16) +
-							((UInt64) Cpu8052.GetInternalRam (address + 3) << 24));
+							((UInt64) Cpu8052.GetInternalRam (address + 3) << 24);
 						resultString += result32.ToString ("X8");
 						break;
 				}

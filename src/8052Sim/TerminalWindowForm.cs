@@ -73,7 +73,6 @@ namespace _8052Sim
 			terminalView.EndUpdate ();
 
 			//Set cursor position (with text to give indication of where the cursore is...)
-			Point cursorPosition = new Point(cursorX, cursorY);
 			int displayLine = cursorY - terminalView.Height / terminalView.ItemHeight / 2;
 			if (displayLine < 0) 
 				displayLine = 0;
