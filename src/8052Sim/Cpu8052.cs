@@ -604,9 +604,7 @@ namespace _8052Sim
 					TimerTickMode2( isTimer0);
 					break;
 				case 3:
-					// Timer 1 in mode 3 holds its count
-					if( isTimer0)
-						TimerTickMode3( isTimer0);
+					TimerTickMode3( isTimer0);
 					break;
 				default:
 					Debug.Assert(false);
@@ -707,21 +705,9 @@ namespace _8052Sim
 				if( Th0 == 0)
 					TimerOverflow( false);
 			}
-			else
-			{
-				Tl1++;
-				
-				if( Tl1 == 0)
-					TimerOverflow( true);  // yes!, true!
-
-				//
-				// Thus Th1 he can run as the the serial port baud rate generator
-				//
-				Th1++;
-				
-				if( Th1 == 0)
-					TimerOverflow( false);
-			}
+			//
+			// Timer 1 in mode 3 holds its count
+			//
 		}
 
 		static void TimerOverflow( bool isTimer0)
